@@ -1,0 +1,13 @@
+namespace GarnoNo.iTweenSamples
+{
+	using UnityEngine;
+
+	public class MoveSample : MonoBehaviour {
+
+		// Use this for initialization
+		void Start () {
+			// Moves 2 units along x and back without end, starting after 0.1 s.
+			iTween.MoveBy(gameObject, iTween.Hash("x",2,"easeType","easeInOutExpo","loopType","pingPong","delay",.1));
+		}
+	}
+}

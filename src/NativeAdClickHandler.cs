@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class NativeAdClickHandler : MonoBehaviour, IPointerDownHandler
+{
+    /// <summary>
+    /// Left empty, so pointer-down events on this object are received and ignored.
+    /// </summary>
+    public void OnPointerDown (PointerEventData eventData)
+    {
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ReorderableAttribute : PropertyAttribute {
+  public string header;
+  public bool   draggable;
+  public bool displayAddButton;
+  public bool displayRemoveButton;
+
+  /// <summary>
+  /// Defaults make the list draggable with add and remove buttons, and no header.
+  /// </summary>
+  public ReorderableAttribute(string header        = null,
+                              bool   draggable     = true,
+                              bool   addButton     = true,
+                              bool   removeButton  = true) {
+    this.header              = header;
+    this.draggable           = draggable;
+    this.displayAddButton    = addButton;
+    this.displayRemoveButton = removeButton;
+  }
+}
