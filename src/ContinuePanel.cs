@@ -309,10 +309,3 @@ public class ContinuePanel : MonoBehaviour
     }
     #endregion
 }
-
-[System.Serializable]
-public class AnimatedTransformDetails
-{
-    public Transform Transform;
-    public float Delay;
-}

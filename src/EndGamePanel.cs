@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BlueprintReality.MagicaVoxel;
 using GarnoNo;
 using TMPro;
 using UnityEngine;

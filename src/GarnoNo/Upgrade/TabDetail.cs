@@ -1,4 +1,3 @@
-using MilkShake;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

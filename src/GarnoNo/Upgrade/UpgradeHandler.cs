@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using TapticPlugin;
-using MilkShake;
 using UnityEngine.Events;
 using TMPro;
 
