@@ -54,5 +54,6 @@ public class GameServicesManager : MonoSingleton<GameServicesManager>
     }
 
     public void ShowLeaderboard(){
+        Social.ShowLeaderboardUI();
     }
 }

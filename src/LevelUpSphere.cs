@@ -36,7 +36,7 @@ public class LevelUpSphere : RGMonoBehaviour
 			}
 			if (Ring.IsFinalRing)
 			{
-				GameManager.Instance.EndBonusStage(bonusRoadWon: true);
+				GameManager.Instance.EndBonusStage(isComplete: true);
 			}
 		}
 	}

@@ -24,19 +24,18 @@ public class SettingsPanel : RGMonoBehaviour
     private bool isOpen;
 
     /// <summary>
-    /// This uses the key "SoundSettingKey", which is not the key SoundManager.Mute reads, and here
-    /// 0 stands for off.
+    /// The setting SoundManager.Mute keeps, so it holds across scene loads.
     /// </summary>
     public bool IsSoundDisabled
     {
         get
         {
-            return PlayerPrefs.GetInt("SoundSettingKey", 1) == 0;
+            return SoundManager.Mute;
         }
 
         set
         {
-            PlayerPrefs.SetInt("SoundSettingKey", value ? 0 : 1);
+            SoundManager.Mute = value;
         }
     }
 
@@ -199,8 +198,5 @@ public class SettingsPanel : RGMonoBehaviour
     public void OnMusicButtonTap()
     {
         IsSoundDisabled = !IsSoundDisabled;
-        // This sets the listener volume straight away. Any later start will apply SoundManager's
-        // own stored value.
-        AudioListener.volume = IsSoundDisabled ? 0 : 1;
     }
 }

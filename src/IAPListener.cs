@@ -1,0 +1,7 @@
+/// <summary>
+/// Told by IAPManager when a product counts as bought.
+/// </summary>
+public interface IAPListener
+{
+    void OnPurchaseSuccess(string productId);
+}

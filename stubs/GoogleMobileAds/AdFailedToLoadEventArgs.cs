@@ -1,0 +1,10 @@
+// Stand-in for the Google Mobile Ads SDK's AdFailedToLoadEventArgs: the failure message.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+}

@@ -1,0 +1,45 @@
+// Stand-in for Unity's Gradient and its keys: holds the colour and alpha keys and mode that are set.
+using System;
+
+namespace UnityEngine
+{
+    public enum GradientMode
+    {
+        Blend,
+        Fixed
+    }
+
+    [Serializable]
+    public struct GradientColorKey
+    {
+        public Color color;
+        public float time;
+
+        public GradientColorKey(Color col, float time)
+        {
+            color = col;
+            this.time = time;
+        }
+    }
+
+    [Serializable]
+    public struct GradientAlphaKey
+    {
+        public float alpha;
+        public float time;
+
+        public GradientAlphaKey(float alpha, float time)
+        {
+            this.alpha = alpha;
+            this.time = time;
+        }
+    }
+
+    [Serializable]
+    public class Gradient
+    {
+        public GradientColorKey[] colorKeys = new GradientColorKey[0];
+        public GradientAlphaKey[] alphaKeys = new GradientAlphaKey[0];
+        public GradientMode mode = GradientMode.Blend;
+    }
+}

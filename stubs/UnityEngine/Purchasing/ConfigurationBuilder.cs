@@ -1,0 +1,21 @@
+// Stand-in for Unity IAP's ConfigurationBuilder: collects the products the game sells.
+using System.Collections.Generic;
+
+namespace UnityEngine.Purchasing
+{
+    public class ConfigurationBuilder
+    {
+        internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
+
+        public static ConfigurationBuilder Instance(StandardPurchasingModule module)
+        {
+            return new ConfigurationBuilder();
+        }
+
+        public ConfigurationBuilder AddProduct(string id, ProductType type)
+        {
+            products.Add(new ProductDefinition(id));
+            return this;
+        }
+    }
+}
