@@ -6,8 +6,8 @@ namespace Example
 {
     /// <summary>
     /// What a player's finger does for "steer": each frame it drags toward the centre of the next
-    /// ring ahead of the ball (a ring's perfect sphere, a bonus ring's sphere, else the finish
-    /// platform's bullseye), as far as a finger moves in one frame.
+    /// ring ahead of the ball (a ring or a bonus ring, else the finish platform's bullseye), as far
+    /// as a finger moves in one frame.
     /// </summary>
     public static class Player
     {
@@ -27,18 +27,23 @@ namespace Example
             {
                 return 0;
             }
-            float targetX = Vector3.Dot(target.position - ball.transform.position, ball.transform.right);
+            // A ring stands on the road's centre line and its hole slides sideways along the
+            // ring's own right, which is the road's right where the ring stands.
+            var ring = target.GetComponent<CircleRingHandler>() != null ? target.parent : null;
+            float targetX = ring != null
+                ? Vector3.Dot(target.position - ring.position, ring.right)
+                : Vector3.Dot(target.position - ball.transform.position, ball.transform.right);
             float step = Mathf.Clamp(targetX - side.localPosition.x, -maxStepPerFrame, maxStepPerFrame);
             return step * Screen.width / ball.SideForce;
         }
 
         static Transform NextTarget(Transform ball)
         {
-            var targets = Object.FindObjectsOfType<PerfectPoints>().Select(p => p.transform)
-                .Concat(Object.FindObjectsOfType<LevelUpSphere>().Select(s => s.transform))
-                .Where(t => t.gameObject.activeInHierarchy)
+            // A ring stays the target until the ball is clear of its rim.
+            var targets = Object.FindObjectsOfType<CircleRingHandler>().Select(h => h.transform)
+                .Concat(Object.FindObjectsOfType<LevelUpRingPoolable>().Select(r => r.transform))
                 .Select(t => new { t, ahead = Vector3.Dot(t.position - ball.position, ball.forward) })
-                .Where(x => x.ahead > 0.2f && x.ahead < 40f)
+                .Where(x => x.ahead > -1f && x.ahead < 40f)
                 .OrderBy(x => x.ahead)
                 .Select(x => x.t);
             var next = targets.FirstOrDefault();
