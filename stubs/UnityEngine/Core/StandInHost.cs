@@ -88,7 +88,10 @@ namespace UnityEngine
         {
             Time.Advance(dt);
             Input.BeginFrame();
-            foreach (var mb in Behaviours(true))
+            // Start goes in the order the components were made, as the scene file lists them.
+            var starting = Behaviours(true);
+            starting.Sort((a, b) => a.instanceId.CompareTo(b.instanceId));
+            foreach (var mb in starting)
             {
                 if (!mb.started && mb.awoken && Runs(mb))
                 {
