@@ -190,7 +190,9 @@ namespace Example
             var rubyGroup = Panel("RubyGroup", go.transform);
             var buy = Button("BuyButton", rubyGroup.transform, row.OnBuyClick);
             var cannotAfford = Button("CannotAffordButton", rubyGroup.transform, row.OnCannotAffordClick);
-            row.Set("selectedObj", UiNode("Selected", go.transform))
+            var selected = UiNode("Selected", go.transform);
+            Text("SelectedText", selected.transform, "Selected");
+            row.Set("selectedObj", selected)
                 .Set("unlockedObj", Button("SelectButton", go.transform, row.OnUnlockedClick).gameObject)
                 .Set("buyObj", buy.gameObject)
                 .Set("cannotAffordObj", cannotAfford.gameObject)

@@ -165,15 +165,21 @@ namespace Example
 
         /// <summary>
         /// Presses the active button of that name, pointer down and up, as the EventSystem does.
+        /// "NAME N" presses the Nth of several (market rows); else the newest one is pressed.
         /// </summary>
-        public static bool Click(string name)
+        public static bool Click(string argument)
         {
-            var target = StandInHost.SceneObjects
+            var words = argument.Split(' ');
+            int index = 0;
+            string name = words.Length > 1 && int.TryParse(words[words.Length - 1], out index)
+                ? string.Join(" ", words, 0, words.Length - 1) : argument;
+            var buttons = StandInHost.SceneObjects
                 .Where(o => o.name == name && o.activeInHierarchy && o.GetComponent<UnityEngine.UI.Button>() != null)
-                .LastOrDefault();
+                .ToList();
+            var target = index > 0 ? buttons.ElementAtOrDefault(index - 1) : buttons.LastOrDefault();
             if (target == null)
             {
-                Console.WriteLine("no active button named " + name);
+                Console.WriteLine("no active button named " + argument);
                 return false;
             }
             StandInHost.Click(target);

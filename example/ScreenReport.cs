@@ -7,8 +7,8 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// What the screen shows, as text: each visible panel with its texts and active buttons, the
-    /// filled bars, then the player's score, currency and road.
+    /// What the screen shows, as text: each visible panel with its texts, active buttons and
+    /// toggles, the filled bars, then the player's score, currency and road.
     /// </summary>
     public static class ScreenReport
     {
@@ -53,6 +53,11 @@ namespace Example
             if (node.GetComponent<Button>() != null)
             {
                 line.Append(node.GetComponent<Button>().interactable ? " [button]" : " [button, disabled]");
+            }
+            var toggle = node.GetComponent<Animator>();
+            if (toggle != null)
+            {
+                line.Append(toggle.GetBool("IsActive") ? " (on)" : " (off)");
             }
             bool isPanel = group != null || node.parent == null || node.childCount > 0;
             if (line.Length > 0 || isPanel)
