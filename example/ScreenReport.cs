@@ -41,7 +41,7 @@ namespace Example
             }
             var line = new StringBuilder();
             var text = node.GetComponent<TextMeshProUGUI>();
-            if (text != null && !string.IsNullOrEmpty(text.text))
+            if (text != null && !string.IsNullOrEmpty(text.text) && text.alpha > 0.01f)
             {
                 line.Append(" \"").Append(text.text).Append('"');
             }
