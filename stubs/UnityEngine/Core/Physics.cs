@@ -1,5 +1,6 @@
 // Stand-in for Unity's Physics: gravity, and trigger contacts (sphere and box colliders, one a trigger)
 // found after each frame's Update: OnTriggerEnter(other) goes to both objects when they begin to overlap.
+// An object's colliders act as one compound shape, so a contact is entered once per pair of objects.
 using System;
 using System.Collections.Generic;
 
@@ -7,7 +8,7 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        private static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+        private static HashSet<(GameObject, GameObject)> contacts = new HashSet<(GameObject, GameObject)>();
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
@@ -30,7 +31,7 @@ namespace UnityEngine
                         colliders.Add(col);
                 }
             }
-            var now = new HashSet<(Collider, Collider)>();
+            var now = new HashSet<(GameObject, GameObject)>();
             var entered = new List<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -39,10 +40,9 @@ namespace UnityEngine
                     Collider a = colliders[i], b = colliders[j];
                     if ((!a.isTrigger && !b.isTrigger) || a.gameObject == b.gameObject || !Overlap(a, b))
                         continue;
-                    var key = a.instanceId < b.instanceId ? (a, b) : (b, a);
-                    now.Add(key);
-                    if (!contacts.Contains(key))
-                        entered.Add(key);
+                    var key = a.gameObject.instanceId < b.gameObject.instanceId ? (a.gameObject, b.gameObject) : (b.gameObject, a.gameObject);
+                    if (now.Add(key) && !contacts.Contains(key))
+                        entered.Add((a, b));
                 }
             }
             contacts = now;
