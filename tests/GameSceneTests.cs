@@ -218,6 +218,29 @@ namespace Tests
         }
 
         [Fact]
+        public void Store_CannotAffordShakesTheRow_FollowOpensTheLinkAndUnlocks()
+        {
+            TestHost.StartGame();
+            Program.Click("StoreButton");
+            TestHost.Seconds(0.5f);
+            var row = StandInHost.SceneObjects.First(o => o.name == "CannotAffordButton" && o.activeInHierarchy).transform.parent.parent;
+
+            Program.Click("CannotAffordButton 1");
+            bool shook = false;
+            for (int frame = 0; frame < 15; frame++)
+            {
+                Program.Frames(1);
+                shook |= row.localRotation != Quaternion.identity;
+            }
+            Assert.True(shook);
+
+            string log = TestHost.Log(() => Program.Click("FollowBelvotecButton"));
+            TestHost.Seconds(3);
+            Assert.Contains("OpenURL: https://", log);
+            Assert.Equal(4, MarketManager.Instance.CurrentBall.Id);
+        }
+
+        [Fact]
         public void StartMenuButtons_Settings_Leaderboard_NoAds_AndKeyP()
         {
             TestHost.StartGame();
