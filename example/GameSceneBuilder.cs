@@ -71,8 +71,9 @@ namespace Example
             settings.EndOfTheRoadMaterial = endRoadMaterial;
 
             var ui = BuildUi(prefabs);
-            var ballRig = BuildBall(ui);
-            var camera = BuildCamera(ballRig);
+            Transform cameraPoint;
+            var ballRig = BuildBall(ui, out cameraPoint);
+            var camera = BuildCamera(ballRig, cameraPoint);
             var roadTextures = Node("RoadTextureHandler", null).AddComponent<RoadTextureHandler>()
                 .Set("roadMaterial", roadMaterial).Set("endRoadMaterial", endRoadMaterial);
 
@@ -124,7 +125,7 @@ namespace Example
         /// it and carries the collider tagged Ball. PerfectDetection's collider is a wide slab that
         /// trails the ball, so it meets every ring just after the ball has crossed it.
         /// </summary>
-        static BallController BuildBall(UiRefs ui)
+        static BallController BuildBall(UiRefs ui, out Transform cameraPoint)
         {
             var root = Node("Ball", null);
             var side = Node("SideControl", root.transform);
@@ -149,9 +150,9 @@ namespace Example
             slab.size = new Vector3(14f, 5f, 0.2f);
             var detection = detector.AddComponent<PerfectDetection>();
 
-            var cameraPoint = Node("CameraPoint", root.transform);
-            cameraPoint.transform.localPosition = new Vector3(0, 5, -9);
-            cameraPoint.transform.localRotation = Quaternion.Euler(15, 0, 0);
+            cameraPoint = Node("CameraPoint", root.transform).transform;
+            cameraPoint.localPosition = new Vector3(0, 5, -9);
+            cameraPoint.localRotation = Quaternion.Euler(15, 0, 0);
             var splat = Node("FinalSplat", root.transform).AddComponent<FinalSplatHandler>()
                 .Set("splatParticle", Particles("SplatParticle", root.transform))
                 .Set("trailParticle", Particles("SplatTrail", root.transform));
@@ -162,7 +163,7 @@ namespace Example
             ball.SideLimit = 4;
             ball.SideForce = 10;
             ball.Set("ballSideControl", side.transform)
-                .Set("cameraPoint", cameraPoint.transform)
+                .Set("cameraPoint", cameraPoint)
                 .Set("ballAnim", anim)
                 .Set("ballMat", ballMaterial)
                 .Set("perfectText", ui.PerfectText)
@@ -181,7 +182,7 @@ namespace Example
             return ball;
         }
 
-        static Camera BuildCamera(BallController ball)
+        static Camera BuildCamera(BallController ball, Transform cameraPoint)
         {
             var go = Node("Main Camera", null);
             go.tag = "MainCamera";
@@ -190,7 +191,7 @@ namespace Example
             go.AddComponent<RatioFitter>().Method = RatioFitter.AdjustMethod.Rect;
             var follow = go.AddComponent<CameraFollow>()
                 .Set("followSpeed", 5f)
-                .Set("followTarget", ball.GetType().GetField("cameraPoint", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(ball))
+                .Set("followTarget", cameraPoint)
                 .Set("bonusStageFOV", 80f)
                 .Set("bonusStageCameraZOffset", 3f);
             ball.mainCam = follow;

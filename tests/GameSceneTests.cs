@@ -1,7 +1,6 @@
 using System.Linq;
 using Example;
 using GarnoNo;
-using GarnoNo.Popup;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -71,8 +70,7 @@ namespace Tests
             Assert.Equal(10, Game.Score);
             Assert.Equal("10", Text("Score"));
             Assert.Equal("Perfect x4", Text("PerfectText"));
-            Assert.True(Game.GetType().GetField("topBarHandler", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .GetValue(Game) is TopBarHandler bar && bar.BarT > 0.1f);
+            Assert.True(TestHost.Get<TopBarHandler>(Game, "topBarHandler").BarT > 0.1f);
         }
 
         [Fact]
