@@ -13,21 +13,35 @@ namespace Example
     public static class Assets
     {
         static readonly string folder = Path.Combine(AppContext.BaseDirectory, "Data");
-        static readonly Dictionary<string, UnityEngine.Object> loaded = new Dictionary<string, UnityEngine.Object>();
+        static readonly Dictionary<string, object> loaded = new Dictionary<string, object>();
 
-        public static T Load<T>(string path) where T : ScriptableObject
+        /// <summary>
+        /// A data asset, or a [Serializable] setup that a component's list holds (an UpgradeInfo).
+        /// </summary>
+        public static T Load<T>(string path) where T : class
         {
             if (!loaded.TryGetValue(path, out var asset))
             {
-                var instance = ScriptableObject.CreateInstance<T>();
-                instance.name = Path.GetFileName(path);
-                JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(folder, path + ".json")), instance);
-                loaded[path] = asset = instance;
+                asset = Activator.CreateInstance(typeof(T), true);
+                if (asset is ScriptableObject named)
+                {
+                    named.name = Path.GetFileName(path);
+                }
+                JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(folder, path + ".json")), asset);
+                loaded[path] = asset;
             }
             return (T)asset;
         }
 
-        public static List<T> LoadAll<T>(string subFolder) where T : ScriptableObject
+        /// <summary>
+        /// The file URL of a file that ships under src/Data.
+        /// </summary>
+        public static string Url(string path)
+        {
+            return new Uri(Path.Combine(folder, path)).AbsoluteUri;
+        }
+
+        public static List<T> LoadAll<T>(string subFolder) where T : class
         {
             return Directory.GetFiles(Path.Combine(folder, subFolder), "*.json")
                 .Select(Path.GetFileNameWithoutExtension)
@@ -41,9 +55,9 @@ namespace Example
             string key = typeof(T).Name + ":" + name;
             if (!loaded.TryGetValue(key, out var asset))
             {
-                asset = make();
-                asset.name = name;
-                loaded[key] = asset;
+                var made = make();
+                made.name = name;
+                loaded[key] = asset = made;
             }
             return (T)asset;
         }
