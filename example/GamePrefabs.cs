@@ -69,20 +69,7 @@ namespace Example
             var root = Node("Ring", null);
             var handler = Node("Handler", root.transform);
             handler.tag = "Ring";
-            foreach (var bar in new[] { new Vector3(-1.45f, 0, 0), new Vector3(1.45f, 0, 0) })
-            {
-                var box = handler.AddComponent<BoxCollider>();
-                box.isTrigger = true;
-                box.center = bar;
-                box.size = new Vector3(0.3f, 3.2f, 0.3f);
-            }
-            foreach (var bar in new[] { new Vector3(0, -1.45f, 0), new Vector3(0, 1.45f, 0) })
-            {
-                var box = handler.AddComponent<BoxCollider>();
-                box.isTrigger = true;
-                box.center = bar;
-                box.size = new Vector3(3.2f, 0.3f, 0.3f);
-            }
+            AddRim(handler, true);
             var torus = Node("Torus", handler.transform, typeof(MeshFilter), typeof(MeshRenderer));
             var sphere = Node("PerfectSphere", handler.transform, typeof(MeshRenderer));
             sphere.AddComponent<SphereCollider>().isTrigger = true;
@@ -116,13 +103,7 @@ namespace Example
         {
             var root = Node("BonusRing", null);
             root.tag = "BonusRing";
-            foreach (var bar in new[] { new Vector3(-1.45f, 0, 0), new Vector3(1.45f, 0, 0) })
-            {
-                var box = root.AddComponent<BoxCollider>();
-                box.isTrigger = true;
-                box.center = bar;
-                box.size = new Vector3(0.3f, 3.2f, 0.3f);
-            }
+            AddRim(root, false);
             var torus = Node("Torus", root.transform, typeof(MeshFilter), typeof(MeshRenderer));
             var sphere = Node("LevelUpSphere", root.transform);
             var sphereCollider = sphere.AddComponent<SphereCollider>();
@@ -144,6 +125,27 @@ namespace Example
                 .Set("failMat", Assets.Material("BonusRingFail"))
                 .Set("pieces", pieces);
             return Template(ring);
+        }
+
+        /// <summary>
+        /// A ring's rim as trigger bars of box colliders around its hole: the sides, and with
+        /// topAndBottom the top and bottom too.
+        /// </summary>
+        static void AddRim(GameObject go, bool topAndBottom)
+        {
+            var bars = new List<Vector3> { new Vector3(-1.45f, 0, 0), new Vector3(1.45f, 0, 0) };
+            if (topAndBottom)
+            {
+                bars.Add(new Vector3(0, -1.45f, 0));
+                bars.Add(new Vector3(0, 1.45f, 0));
+            }
+            foreach (var bar in bars)
+            {
+                var box = go.AddComponent<BoxCollider>();
+                box.isTrigger = true;
+                box.center = bar;
+                box.size = bar.x != 0 ? new Vector3(0.3f, 3.2f, 0.3f) : new Vector3(3.2f, 0.3f, 0.3f);
+            }
         }
 
         static FinishPlatformHandler MakeFinishPlatform()

@@ -150,10 +150,18 @@ namespace Example
         /// </summary>
         public static void Steer(float seconds)
         {
+            SteerUntil(() => false, seconds);
+        }
+
+        /// <summary>
+        /// Steers until done, or for seconds at most; tells whether it is done.
+        /// </summary>
+        public static bool SteerUntil(Func<bool> done, float seconds)
+        {
             var position = ScreenCentre;
             StandInHost.SetPointer(true, position);
             int frames = Mathf.RoundToInt(seconds / FrameTime);
-            for (int i = 0; i < frames; i++)
+            for (int i = 0; i < frames && !done(); i++)
             {
                 position.x += Player.SteerPixels();
                 StandInHost.SetPointer(true, position);
@@ -161,6 +169,7 @@ namespace Example
             }
             StandInHost.SetPointer(false, position);
             Frames(1);
+            return done();
         }
 
         /// <summary>
