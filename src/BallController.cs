@@ -97,9 +97,9 @@ public class BallController : RGMonoBehaviour
         MovementPath path = new MovementPath();
         path.PathNodes = RoadFactory.Instance.CurrentLevel.MovementPath;
 
-        // Start the path timer at the current bounce phase. BounceAnimT is already wrapped to
-        // 0..1, so the bounce carries on with no jump when movement begins.
-        float timer = ballAnim.BounceAnimT % 1;
+        // Start the path timer at the current bounce phase. The bounce below is the timer times
+        // BallJumpAnimSpeed, so the phase is divided by it and the bounce carries on with no jump.
+        float timer = ballAnim.BounceAnimT / GameManager.Instance.Settings.BallJumpAnimSpeed;
         GameStarted();
         bool isNextSectionDecided = false;
         if (RoadFactory.Instance.CurrentLevel.IsShort) {

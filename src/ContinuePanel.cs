@@ -88,6 +88,11 @@ public class ContinuePanel : MonoBehaviour
         // continue option first.
         NoThanksButtonFade();
 
+        // A finished ad deactivates the panel, which stops the countdown before its own reset, so
+        // the flags are cleared here too.
+        isAdInProgress = false;
+        isCountdownEnded = false;
+
         // The 0.7 second delay lets the pop-in animations finish before the ring starts draining.
         StartCoroutine(BeginCountdown(0.7f));
     }
@@ -185,8 +190,7 @@ public class ContinuePanel : MonoBehaviour
         // Reset so the next Show gets a full countdown.
         isCountdownEnded = false;
 
-        // This runs after an early break as well as on timeout, so OnContinueDeclined also fires
-        // after AdFinished has already fired OnContinueCompleted.
+        // This runs after an early break as well as on timeout.
         if (OnContinueDeclined != null)
             OnContinueDeclined();
 

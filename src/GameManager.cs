@@ -122,9 +122,10 @@ public class GameManager : MonoSingleton<GameManager>
 
     private void Awake()
     {
-        // This runs before Start sets currentLevelNumber, so both values use the ring count for
-        // level 0. With 20 rings, leap = 0.05 and lastProgressInLeap = 0.00625.
-        leapProgressLength = 1.0f / ringCountPerLevel;
+        // This runs before Start sets currentLevelNumber from RoadLevel, so both values take this
+        // road's ring count from RoadLevel. With 20 rings, leap = 0.05 and lastProgressInLeap =
+        // 0.00625.
+        leapProgressLength = 1.0f / GameDifficultyHandler.RingsNecessary(SJUserDataManager.Instance.RoadLevel);
         lastProgressInLeap = leapProgressLength / 8.0f;
     }
 

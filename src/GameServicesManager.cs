@@ -30,7 +30,7 @@ public class GameServicesManager : MonoSingleton<GameServicesManager>
     {
         get
         {
-            return LeaderboardIdAndroid;
+            return Application.platform == RuntimePlatform.IPhonePlayer ? LeaderboardIdIOS : LeaderboardIdAndroid;
         }
     }
 

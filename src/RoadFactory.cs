@@ -88,8 +88,8 @@ public class RoadFactory : MonoSingleton<RoadFactory>
 
     /// <summary>
     /// Puts bone 0 at position and every later bone one bone spacing ahead of the one before,
-    /// turned by AllBoneRotation, as if the bones were nested. position and rotation come back as
-    /// the last bone's, where the next part starts.
+    /// turned by AllBoneRotation. position and rotation come back as the last bone's, where the
+    /// next part starts.
     /// </summary>
     void LayRoad(RoadPart road, ref Vector3 position, ref Quaternion rotation)
     {

@@ -77,8 +77,8 @@ public class RoadPart : PoolableObject
     {
         isMeshInitialized = true;
 
-        // Bones are parented to this transform, so destroying the old head drops the bones of an
-        // earlier build before new ones are made.
+        // The head is parented to this transform and every later bone to the one before it, so
+        // destroying the old head drops the bones of an earlier build before new ones are made.
         if (head != null)
             Destroy(head.gameObject);
         innerParts = new List<Transform>();
@@ -96,8 +96,8 @@ public class RoadPart : PoolableObject
             }
             else
             {
-                o.SetParent(transform);
-                o.localPosition = tail.localPosition + Vector3.forward * depth;
+                o.SetParent(tail);
+                o.localPosition = Vector3.forward * depth;
                 tail = o;
             }
             innerParts.Add(o);
@@ -277,7 +277,8 @@ public class RoadPart : PoolableObject
         }
 
 
-        mesh.vertices = vertices.Select(o => o.Vertex).ToArray();
+        // The vertices are built in world space; the mesh holds them in this transform's space.
+        mesh.vertices = vertices.Select(o => transform.InverseTransformPoint(o.Vertex)).ToArray();
 
         mesh.triangles = triangleList.ToArray();
 

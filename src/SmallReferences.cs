@@ -33,7 +33,13 @@ public class SmallReferences : MonoBehaviour
         WWW www = new WWW(url);
         yield return www;
         
-        img.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0f, 0f));
+        // A failed download leaves the image and its child as they are.
+        if (!string.IsNullOrEmpty(www.error))
+            yield break;
+
+        // Each read of www.texture makes a new texture, so it is read once.
+        Texture2D texture = www.texture;
+        img.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0f, 0f));
         if (img.sprite != null)
         {
             // After the sprite is set, the image is tinted white and its first child is shown. The

@@ -2,8 +2,10 @@ using System.IO;
 using System.Linq;
 using Example;
 using GarnoNo;
+using GarnoNo.Popup;
 using GarnoNo.Upgrade;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -106,6 +108,23 @@ namespace Tests
             TestHost.StartGame(prefs);
             Assert.Null(Object.FindObjectOfType<ConsentBannerHandler>());
             File.Delete(prefs);
+        }
+
+        [Fact]
+        public void PopupShownAfterItsStart_FadesItsBackgroundInToTheSetAlpha()
+        {
+            TestHost.StartGame();
+            var template = SceneKit.Template(SceneKit.UiNode("Popup", null).AddComponent<PopupBase>());
+            var background = SceneKit.Image("Background", template.transform);
+            background.color = new Color(0, 0, 0, 0.6f);
+            template.Set("background", background);
+            var popup = Object.Instantiate(template);
+            Program.Frames(1);
+
+            PopupManager.Instance.Show(popup);
+            TestHost.Seconds(0.5f);
+
+            Assert.Equal(0.6f, TestHost.Get<Image>(popup, "background").color.a, 3);
         }
     }
 }

@@ -96,16 +96,19 @@ namespace Tests
             TestHost.StartGame();
             Program.Tap();
             TestHost.SteerUntil(() => Game.Score > 0, 20);
+            // On iOS the score goes to the iOS leaderboard.
+            StandInHost.SetPlatform(RuntimePlatform.IPhonePlayer);
             string log = TestHost.Log(() =>
             {
                 DieOnNextRing();
                 TestHost.Seconds(1);
                 Social.ShowLeaderboardUI();
             });
+            StandInHost.SetPlatform(RuntimePlatform.Android);
 
             Assert.True(Active("GameOver"));
             Assert.Contains("[ads] interstitial shown", log);
-            Assert.Matches("leaderboard .*: .*\\b" + Game.Score + "\\b", log);
+            Assert.Matches("leaderboard YOUR_IOS_LEADERBOARD_ID: .*\\b" + Game.Score + "\\b", log);
         }
 
         [Fact]
@@ -151,6 +154,13 @@ namespace Tests
             Program.Tap();
             Assert.True(Game.IsContinueStarted);
             Assert.True(TestHost.SteerUntil(() => Game.perfectPoints > 0, 20));
+
+            // Shown again, the panel counts down afresh.
+            var panel = StandInHost.SceneObjects.First(o => o.name == "ContinuePanel").GetComponent<ContinuePanel>();
+            panel.Show(50);
+            TestHost.Seconds(1.5f);
+            Assert.True(Active("ContinuePanel"));
+            Assert.InRange(TestHost.Get<UnityEngine.UI.Image>(panel, "countdownRing").fillAmount, 0.05f, 0.95f);
         }
 
         [Fact]

@@ -122,16 +122,22 @@ namespace Tests
         {
             Open();
             Program.Click("RubyFlowButton");
+            var ruby = Object.FindObjectOfType<Ruby>();
             Program.Click("RubyTwoStepButton");
             Assert.Equal(2, Object.FindObjectsOfType<Ruby>().Length);
             Assert.Equal(0, Currency);
+            Program.Frames(10);
+            var swerved = ruby.transform.localPosition;
             TestHost.Seconds(3);
             Assert.Equal(20, Currency);
             Assert.Empty(Object.FindObjectsOfType<Ruby>());
 
-            // A pooled ruby flies again.
+            // A pooled ruby flies again, swerving as the first time.
             Program.Click("RubyFlowButton");
             Assert.Equal(2, ObjectPooler.Instance.transform.childCount);
+            Assert.True(ruby.gameObject.activeSelf);
+            Program.Frames(11);
+            Assert.Equal(swerved, ruby.transform.localPosition);
             TestHost.Seconds(2);
             Assert.Equal(30, Currency);
         }
@@ -205,6 +211,13 @@ namespace Tests
             Assert.False(camera.enabled);
             Program.Click("CollectButton");
             Assert.True(camera.enabled);
+
+            // Disabled while it waits after the capture, it leaves the cameras on.
+            Open(3600);
+            TestHost.Seconds(0.2f);
+            Find("Blur").GetComponent<GarnoNo.Popup.BlurOnce>().enabled = false;
+            TestHost.Seconds(0.4f);
+            Assert.True(Object.FindObjectOfType<Camera>().enabled);
         }
 
         [Fact]
@@ -242,6 +255,14 @@ namespace Tests
             Open();
             Assert.Contains("OpenURL: https://example.com/promo", Log(() => Program.Click("PromoButton")));
             Assert.Null(Find("PromoBadge"));
+            var promo = Find("PromoButton").GetComponent<SmallReferences>();
+            string url = promo.ImageApp;
+            promo.ImageApp = "file:///no/such/promo.png";
+            Program.Click("LoadPromoButton");
+            Assert.Null(Find("PromoBadge"));
+            Assert.Null(promo.GetComponent<Image>().sprite);
+
+            promo.ImageApp = url;
             Program.Click("LoadPromoButton");
             var image = Find("PromoButton").GetComponent<Image>();
             Assert.Equal(320, image.sprite.texture.width);

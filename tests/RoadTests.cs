@@ -84,6 +84,21 @@ namespace Tests
         }
 
         [Fact]
+        public void RoadPartMadeAwayFromTheOrigin_KeepsItsMeshInItsOwnSpace_AndItsTurnedBonesBendIt()
+        {
+            TestHost.StartGame();
+            var prefab = GarnoNo.ObjectPooler.Instance.Prefabs.OfType<RoadPart>().First();
+
+            var road = Object.Instantiate(prefab, new Vector3(5, 0, 0), Quaternion.identity);
+
+            // Width 6 and height 0.5: the first vertex is the bottom-left corner of bone 0.
+            Near(new Vector3(-3, -0.5f, 0), road.GetComponent<MeshFilter>().mesh.vertices[0]);
+            road.AllBoneRotation = new Vector3(0, 2, 0);
+            road.gameObject.SendMessage("UpdateBoneRotations", SendMessageOptions.RequireReceiver);
+            Assert.True(road.innerParts.Last().position.x > 6);
+        }
+
+        [Fact]
         public void FinishPlatformStandsWhereTheFinalDiveLands()
         {
             TestHost.StartGame();

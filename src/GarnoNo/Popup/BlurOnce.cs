@@ -81,7 +81,7 @@ namespace GarnoNo.Popup
 
 		void OnDisable()
 		{
-			StopCoroutine("TakeScreenShot");
+			StopAllCoroutines();
 			foreach(var camera in cameraList)
 			{
 				if(camera != null)

@@ -20,6 +20,19 @@ namespace GarnoNo.Popup
 		public UnityAction<PopupBase> OnClose;
 		public UnityAction<PopupBase> OnShowComplete;
 
+		private float	backgroundAlpha;
+
+		/// <summary>
+		/// Keeps the background's alpha as set in the inspector, before Start clears it.
+		/// </summary>
+		void Awake()
+		{
+			if(background != null)
+			{
+				backgroundAlpha	= background.color.a;
+			}
+		}
+
 		/// <summary>
 		/// The background starts transparent until Show fades it in.
 		/// </summary>
@@ -106,9 +119,8 @@ namespace GarnoNo.Popup
 
 			if(background)
 			{
-				// The fade target is the background alpha when Show is called, for example 0.6 set
-				// in the inspector.
-				float originColor	= background.color.a;
+				// The fade target is the background alpha set in the inspector, for example 0.6.
+				float originColor	= backgroundAlpha;
 				OnFadeUpdate(0);
 				iTween.Stop(background.gameObject);
 				iTween.ValueTo(background.gameObject, iTween.Hash(

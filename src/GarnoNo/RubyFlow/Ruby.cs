@@ -17,6 +17,8 @@ namespace GarnoNo.RubyFlow
 
 		public UnityAction<double>	OnRubyReach;
 
+		float	distortionMagnitude;
+
 		public void DistortedMovement()
 		{
 			StartCoroutine(DistortedFlowRoutine());
@@ -50,7 +52,7 @@ namespace GarnoNo.RubyFlow
 			// Arrival means within 3 units of the target, since 3 squared is 9.
 			while(dirToTarget.sqrMagnitude > 9)
 			{
-				Vector2 distortion		= DistortedMovementSettings.DistortionDirection.normalized * DistortedMovementSettings.DistortionMagnitude;
+				Vector2 distortion		= DistortedMovementSettings.DistortionDirection.normalized * distortionMagnitude;
 				// Slows the ruby inside 100 units: at 50 units away the factor is 0.5, and beyond
 				// 100 units it is 1.
 				float tarGetMagnitude	= Mathf.Clamp01(dirToTarget.magnitude / 100);
@@ -73,25 +75,26 @@ namespace GarnoNo.RubyFlow
 		}
 
 		/// <summary>
-		/// Writes the faded value back into DistortionMagnitude, so the lowered value stays in the
-		/// settings for any later flight of this object.
+		/// Fades this flight's distortion from the settings' DistortionMagnitude, which stays as it
+		/// is for any later flight of this object.
 		/// </summary>
 		IEnumerator DistortionDiminishRoutine()
 		{
 			float timer		= 0;
 			float baseDistortion			= DistortedMovementSettings.DistortionMagnitude;
+			distortionMagnitude				= baseDistortion;
 			// Fade times of 0.1 or less skip the fade and keep the full distortion.
 			while(timer < DistortedMovementSettings.DistortionFadeTime && DistortedMovementSettings.DistortionFadeTime > 0.1f)
 			{
 				float t			= timer / DistortedMovementSettings.DistortionFadeTime;
-				DistortedMovementSettings.DistortionMagnitude	= Mathf.Lerp(baseDistortion, 0, t);
+				distortionMagnitude	= Mathf.Lerp(baseDistortion, 0, t);
 
 				timer			+= TimeManager.DeltaTime;
 				yield return null;
 			}
 
 			if(DistortedMovementSettings.DistortionFadeTime > 0.1f)			// Almost 0, just ignore
-				DistortedMovementSettings.DistortionMagnitude	= 0;
+				distortionMagnitude	= 0;
 		}
 
 
