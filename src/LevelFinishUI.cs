@@ -55,9 +55,9 @@ public class LevelFinishUI : RGMonoBehaviour
 	{
 		// Every popped element starts at zero scale because PopElementIn only scales up to one. An
 		// element left at another scale would not animate.
-		levelText.transform.localScale = (completeText.transform.localScale = (rubyAmountText.transform.localScale = (rubyIcon.transform.localScale = (scorePanel.transform.localScale = (tapToContinue.transform.localScale = Vector3.zero)))));
+		levelText.transform.localScale = completeText.transform.localScale = rubyAmountText.transform.localScale = rubyIcon.transform.localScale = scorePanel.transform.localScale = tapToContinue.transform.localScale = Vector3.zero;
 		canvasGroup.alpha = 0f;
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		bullseyeIcon.color = bullseyeIcon.color.ChangeAlpha(0f);
 		// The bullseye starts four times larger and fully transparent. BullseyeIconRoutine shrinks
 		// it to normal size while it fades in.
@@ -67,7 +67,7 @@ public class LevelFinishUI : RGMonoBehaviour
 
 	public void PopIn(int levelNumber, bool isBullseye)
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		// Extra gems show on every Nth game, where N is GameCountBeforeExtraGems. With N = 3 they
 		// show when GameCount is 2, 5, 8 and so on. N must not be zero, because the int modulo
 		// would throw.
@@ -86,32 +86,32 @@ public class LevelFinishUI : RGMonoBehaviour
 		// This is the timeline for a normal finish. The fade runs from 1.0s to 1.5s, then pops
 		// follow at 1.5, 1.6, 1.7, 1.8 for ruby, 1.9 for extra gems and 2.0 for tap. A bullseye
 		// skips the ruby slot, so tap and the bullseye icon start at 1.9s.
-		float num = 1f;
-		iTween.ValueTo(base.gameObject, iTween.Hash("from", 0f, "to", 1f, "time", 0.5f, "delay", num, "easetype", iTween.EaseType.linear, "onupdate", "OnAlphaUpdate"));
-		num += 0.5f;
-		float num2 = 0.1f;
+		float delay = 1f;
+		iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", 1f, "time", 0.5f, "delay", delay, "easetype", iTween.EaseType.linear, "onupdate", "OnAlphaUpdate"));
+		delay += 0.5f;
+		float delayGap = 0.1f;
 		float time = 0.2f;
-		PopElementIn(levelText.gameObject, time, num);
-		num += num2;
-		PopElementIn(completeText.gameObject, time, num);
-		num += num2;
-		PopElementIn(scorePanel.gameObject, time, num);
-		num += num2;
+		PopElementIn(levelText.gameObject, time, delay);
+		delay += delayGap;
+		PopElementIn(completeText.gameObject, time, delay);
+		delay += delayGap;
+		PopElementIn(scorePanel, time, delay);
+		delay += delayGap;
 		// On a bullseye, the ruby pop and particles wait until the bullseye icon animation ends.
 		if (!isBullseye)
 		{
-			StartCoroutine(RubyParticleRoutine(num));
-			PopElementIn(rubyIcon, time, num);
-			PopElementIn(rubyAmountText.gameObject, time, num);
-			num += num2;
+			StartCoroutine(RubyParticleRoutine(delay));
+			PopElementIn(rubyIcon, time, delay);
+			PopElementIn(rubyAmountText.gameObject, time, delay);
+			delay += delayGap;
 		}
-		PopElementIn(extraGemsVisual.gameObject, time, num);
-		num += num2;
-		PopElementIn(tapToContinue.gameObject, time, num);
+		PopElementIn(extraGemsVisual, time, delay);
+		delay += delayGap;
+		PopElementIn(tapToContinue.gameObject, time, delay);
 		if (isBullseye)
 		{
 			bullseyeIcon.gameObject.SetActive(true);
-			StartCoroutine(BullseyeIconRoutine(num));
+			StartCoroutine(BullseyeIconRoutine(delay));
 		}
 	}
 
@@ -125,12 +125,12 @@ public class LevelFinishUI : RGMonoBehaviour
 		while (timer < animTime)
 		{
 			timer += TimeManager.DeltaTime;
-			float num = timer / animTime;
-			float num2 = Ease.EaseInExpo(0f, 1f, num);
-			bullseyeIcon.transform.localScale = Vector3.Lerp(bullseyeBaseScale, Vector3.one, num2);
-			bullseyeIcon.color = bullseyeIcon.color.ChangeAlpha(Mathf.Lerp(0f, 1f, num2));
+			float t = timer / animTime;
+			float easedT = Ease.EaseInExpo(0f, 1f, t);
+			bullseyeIcon.transform.localScale = Vector3.Lerp(bullseyeBaseScale, Vector3.one, easedT);
+			bullseyeIcon.color = bullseyeIcon.color.ChangeAlpha(Mathf.Lerp(0f, 1f, easedT));
 			// The sound plays once, at 80% of the shrink.
-			if (!isSoundPlayed && num > 0.8f)
+			if (!isSoundPlayed && t > 0.8f)
 			{
 				isSoundPlayed = true;
 				SoundManager.PlaySound(AudioTypes.BullseyeMenu, 1f);
@@ -149,7 +149,7 @@ public class LevelFinishUI : RGMonoBehaviour
 	private void PopElementIn(GameObject element, float time, float delay)
 	{
 		// iTween calls PopSound by name on this object as each element starts scaling.
-		iTween.ScaleTo(element, iTween.Hash("scale", Vector3.one, "time", time, "onstarttarget", base.gameObject, "onstart", "PopSound", "delay", delay, "easetype", iTween.EaseType.easeOutBack));
+		iTween.ScaleTo(element, iTween.Hash("scale", Vector3.one, "time", time, "onstarttarget", gameObject, "onstart", "PopSound", "delay", delay, "easetype", iTween.EaseType.easeOutBack));
 	}
 
 	private IEnumerator RubyParticleRoutine(float delay)

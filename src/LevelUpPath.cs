@@ -23,8 +23,8 @@ public class LevelUpPath
 
 	public void GenerateRings()
 	{
-		float num = 0f;
-		float num2 = 0.1f;
+		float delay = 0f;
+		float delayGap = 0.1f;
 		// Eight nodes are skipped at each end and rings go on odd indices only. With 30 nodes, i
 		// runs from 8 to 20, giving 6 rings at 9, 11 and so on up to 19.
 		for (int i = 8; i < Path.PathPositionNodes.Count - 1 - 8; i++)
@@ -40,8 +40,8 @@ public class LevelUpPath
 				pooledObject.transform.rotation = rotation;
 				Rings.Add(pooledObject);
 				// Each ring gets a delay 0.1 larger than the previous one: 0, 0.1, 0.2 and so on.
-				pooledObject.Initialize(num);
-				num += num2;
+				pooledObject.Initialize(delay);
+				delay += delayGap;
 			}
 		}
 	}

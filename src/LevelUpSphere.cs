@@ -18,7 +18,7 @@ public class LevelUpSphere : RGMonoBehaviour
 			GameManager.Instance.OnPerfect();
 			Ring.ChangeMaterialSuccess();
 			// Deactivating the sphere stops it triggering a second time.
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			GameManager.Instance.ShowPerfectOnTopBar();
 			// Haptic strength follows perfectPoints as read after OnPerfect: 1 gives light, 2
 			// gives medium and 3 or more gives heavy.
