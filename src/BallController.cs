@@ -413,10 +413,10 @@ public class BallController : RGMonoBehaviour
         }
         
         // Snap to the exact path end, because the last frame can stop short of or pass it.
-        var l = path.Path.Evaluate(1);
-        transform.position = l.position + (Vector3)(transform.localToWorldMatrix * Offset);
-        transform.rotation = l.rotation;
-        transform.localScale = l.localScale;
+        var end = path.Path.Evaluate(1);
+        transform.position = end.position + (Vector3)(transform.localToWorldMatrix * Offset);
+        transform.rotation = end.rotation;
+        transform.localScale = end.localScale;
         GameManager.Instance.NextLevel();
         // The path is cleaned up one second after NextLevel, not right away.
         yield return new WaitForSeconds(1);
@@ -495,8 +495,8 @@ public class BallController : RGMonoBehaviour
         var popMain = ballPopParticle.main;
         popMain.startColor = mg;
 
-        var devirMain = ballReviveParticle.main;
-        devirMain.startColor = mg;
+        var reviveMain = ballReviveParticle.main;
+        reviveMain.startColor = mg;
 
         var revivepopMain = ballRevivalPopParticle.main;
         revivepopMain.startColor = mg;

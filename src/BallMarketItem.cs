@@ -191,14 +191,14 @@ public class BallMarketItem : PoolableObject {
 	{
         
 		Debug.Log ("Show Rewarded---->");
-		ReklamScript.RewardedReklamGoster(new ReklamScript.RewardedVideoOdul(TahminGit));
+		ReklamScript.RewardedReklamGoster(new ReklamScript.RewardedVideoOdul(OnVideoRewarded));
 	}
 
 	/// <summary>
 	/// Reward callback for the rewarded video: it adds 50 currency and counts one watch toward the
 	/// ball's video price.
 	/// </summary>
-	public void TahminGit(GoogleMobileAds.Api.Reward odul)
+	public void OnVideoRewarded(GoogleMobileAds.Api.Reward odul)
     {
 
         SJUserDataManager.Instance.Currency += 50;

@@ -213,10 +213,10 @@ public class ContinuePanel : MonoBehaviour
 
     public void Continue()
     {
-        ReklamScript.RewardedReklamGoster(new ReklamScript.RewardedVideoOdul(TahminGit));
+        ReklamScript.RewardedReklamGoster(new ReklamScript.RewardedVideoOdul(OnVideoRewarded));
     }
 
-    public void TahminGit(Reward odul)
+    public void OnVideoRewarded(Reward odul)
     {
      AdFinished();       
     }
@@ -247,10 +247,10 @@ public class ContinuePanel : MonoBehaviour
         // This pauses the countdown until an ad callback clears the flag or the ad finishes.
         isAdInProgress = true;
         Debug.Log("Show Rewarded---->");
-        ReklamScript.RewardedReklamGoster(new ReklamScript.RewardedVideoOdul(TahminGit2));
+        ReklamScript.RewardedReklamGoster(new ReklamScript.RewardedVideoOdul(OnContinueButtonVideoRewarded));
     }
 
-    public void TahminGit2(Reward odul)
+    public void OnContinueButtonVideoRewarded(Reward odul)
     {
         AdFinished();      
     }

@@ -32,14 +32,14 @@ public class ExtraGemsHandler : RGMonoBehaviour
     public void ExtremeGemsCek()
     {
         Debug.Log("Show Rewarded---->");
-        ReklamScript.RewardedReklamGoster(new ReklamScript.RewardedVideoOdul(TahminGit));
+        ReklamScript.RewardedReklamGoster(new ReklamScript.RewardedVideoOdul(OnVideoRewarded));
     }
 
     public void OnExtraGemsButtonPressed()
     {
     }
 
-    public void TahminGit(Reward odul)
+    public void OnVideoRewarded(Reward odul)
     {
         GiveReward();       
     }

@@ -12,9 +12,9 @@ public class GameOverScreenSplash : RGMonoBehaviour {
 	public void Splash(){
 		// Drop colours are picked at random between the ball hue plus and minus the distortion
 		// rate. The default rate of 0.1 gives a 0.2 hue spread.
-		var BallColor = new ColorHSV(MonoSingleton<GameManager>.Instance.BallColor);
-		ColorHSV colorA = BallColor;
-		ColorHSV colorB = BallColor;
+		var ballColor = new ColorHSV(MonoSingleton<GameManager>.Instance.BallColor);
+		ColorHSV colorA = ballColor;
+		ColorHSV colorB = ballColor;
 
 		colorA.h += MonoSingleton<GameManager>.Instance.Settings.BallSplashDropHueDistortionRate;
 		colorB.h -= MonoSingleton<GameManager>.Instance.Settings.BallSplashDropHueDistortionRate;

@@ -63,14 +63,14 @@ public class RoadPart : PoolableObject
         }
     }
 
-    Renderer r;
+    Renderer roadRenderer;
     /// <summary>
     /// The mesh is built before the renderer is looked up, so it exists from the first frame.
     /// </summary>
     private void Awake()
     {
         UpdateMesh();
-        r = GetComponent<Renderer>();
+        roadRenderer = GetComponent<Renderer>();
     }
 
     private void UpdateMesh()

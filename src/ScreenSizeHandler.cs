@@ -13,10 +13,10 @@ public class ScreenSizeHandler : RGMonoBehaviour
     /// </summary>
     private void Start()
     {
-        Vector2 siz = mainCanvas.sizeDelta;
-        if (siz.y > 1334.0f)
+        Vector2 size = mainCanvas.sizeDelta;
+        if (size.y > 1334.0f)
         {
-            float diff = siz.y - 1334.0f;
+            float diff = size.y - 1334.0f;
             rectTransform.offsetMax = new Vector2(0, -diff * 0.5f);
             rectTransform.offsetMin = new Vector2(0, diff * 0.5f);
         }

@@ -55,12 +55,12 @@ namespace GarnoNo.RubyFlow
 				Vector2 distortion		= DistortedMovementSettings.DistortionDirection.normalized * distortionMagnitude;
 				// Slows the ruby inside 100 units: at 50 units away the factor is 0.5, and beyond
 				// 100 units it is 1.
-				float tarGetMagnitude	= Mathf.Clamp01(dirToTarget.magnitude / 100);
+				float targetMagnitude	= Mathf.Clamp01(dirToTarget.magnitude / 100);
 
 				// The step is a fixed 1/60 of Speed and ignores frame time. With Speed 1000 and
 				// full factor, that is about 16.7 units per frame. A distortion magnitude of 1
 				// pushes sideways as hard as the pull toward the target.
-				Vector2 move	= (dirToTarget.normalized + distortion) * DistortedMovementSettings.Speed * tarGetMagnitude * (1f / 60);
+				Vector2 move	= (dirToTarget.normalized + distortion) * DistortedMovementSettings.Speed * targetMagnitude * (1f / 60);
 				transform.localPosition	+= move.xy0();
 
 				yield return null;
