@@ -108,7 +108,7 @@ public class BallMarketItem : PoolableObject {
                 // player is short stays in the cannot-afford look until RefreshUI runs again.
                 if (details.Price > SJUserDataManager.Instance.Currency)
                 {
-                    cannotAffordObj.gameObject.SetActive (true);
+                    cannotAffordObj.SetActive (true);
                     disableFilter.gameObject.SetActive (true);
                 }
                 else

@@ -26,7 +26,7 @@ public class CameraFollow : RGMonoBehaviour {
     {
         mainCam = GetComponent<Camera>();
         // Stores the starting FOV so that DecreaseFOV can return to it.
-        originalFOV = GetComponent<Camera>().fieldOfView;
+        originalFOV = mainCam.fieldOfView;
 		ReklamScript.BannerGoster ();
     }
 

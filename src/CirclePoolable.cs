@@ -52,7 +52,7 @@ public class CirclePoolable : PoolableObject {
     /// <summary>
     /// Shared by every ring: each ring passed raises the pitch by one step, up to the last entry.
     /// </summary>
-    public static Int32 CurrentNote = 0;
+    public static int CurrentNote = 0;
     public static float[] MajorScalePitches = new float[] {  0f, 0.1f, 0.2f, 0.3f, 0.4f, 0.5f, 0.6f, 0.7f, 0.8f, 0.9f, 1f, 1.1f, 1.2f, 1.3f, 1.4f };
 
 
@@ -94,7 +94,7 @@ public class CirclePoolable : PoolableObject {
 	{
 		sphere.transform.GetChild(0).gameObject.SetActive(false);
 		Torus.SetActive(true);
-        gameObject.transform.localScale = Vector3.one;
+        transform.localScale = Vector3.one;
         Torus.transform.localScale = Vector3.one;
         torusRenderer.sharedMaterial = circleMat;
         StopAllCoroutines();
@@ -124,7 +124,7 @@ public class CirclePoolable : PoolableObject {
     {
         for (int i = 0; i < pieces.Length; i++)
         {
-            renderers[i].GetComponent<MeshRenderer>().sharedMaterial = missedCircleMat;
+            renderers[i].sharedMaterial = missedCircleMat;
 
         }
     }

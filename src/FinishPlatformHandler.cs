@@ -59,7 +59,6 @@ public class FinishPlatformHandler : RGMonoBehaviour
     public float DecidePoint(Vector3 point)
     {
         var distance = (bullseye.position - point).magnitude;
-        var consisteny = Mathf.InverseLerp(0f, 4f, distance);
-        return consisteny;
+        return Mathf.InverseLerp(0f, 4f, distance);
     }
 }

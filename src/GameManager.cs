@@ -417,12 +417,11 @@ public class GameManager : MonoSingleton<GameManager>
 
             // The arc lifts by up to 10 units along EndPosRotation's up axis. Height is 0 at the
             // ends and peaks at the midpoint, via sin of 0 to 180 degrees.
-            pos += (Vector3) (currentLevel.EndPosRotation * (Vector4) (Vector3.up * 10.0f *
+            pos += (Vector3) (currentLevel.EndPosRotation * (Vector3.up * 10.0f *
                 Mathf.Sin(Mathf.Deg2Rad * Mathf.Lerp(0, 180, progressPerPath))));
 
             pathPositions.Add(pos);
-            Quaternion rot = currentLevel.EndRotation;
-            pathRotations.Add(rot);
+            pathRotations.Add(currentLevel.EndRotation);
         }
 
         path.Path.PathPositionNodes = pathPositions;

@@ -22,7 +22,7 @@ public class GameOverScreenSplash : RGMonoBehaviour {
 		foreach (Image img in Images)
 		{
 			img.sprite = PossibleSprites.GetRandom();
-			img.color = (Color) ColorHSV.Lerp(colorA, colorB, Random.value);
+			img.color = ColorHSV.Lerp(colorA, colorB, Random.value);
 			img.transform.localScale = Vector3.zero;
 
 			// A random 0.1 to 0.2 second delay makes the drops pop in one after another.

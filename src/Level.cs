@@ -81,8 +81,6 @@ public class Level {
     
     public void CircleGenerate()
     {
-        var ringSettings = GameManager.Instance.Settings;
-        
         float difficulty = GameDifficultyHandler.RingDifficulty(LevelNumber - 1);
  
         int noRingCount = 1;

@@ -74,9 +74,8 @@ public class OnScreenJoystick : MonoBehaviour {
 
         Image jsBG = GetComponent<Image>();
 
-        bool IsVisible = IsJoystickActive;
-        JoystickHead.enabled = IsVisible;
-        jsBG.enabled = IsVisible;
+        JoystickHead.enabled = IsJoystickActive;
+        jsBG.enabled = IsJoystickActive;
     }
 
     void HandleSmoothing() {

@@ -120,12 +120,11 @@ namespace GarnoNo.Popup
 			if(background)
 			{
 				// The fade target is the background alpha set in the inspector, for example 0.6.
-				float originColor	= backgroundAlpha;
 				OnFadeUpdate(0);
 				iTween.Stop(background.gameObject);
 				iTween.ValueTo(background.gameObject, iTween.Hash(
 					"from", 0f,
-					"to", originColor,
+					"to", backgroundAlpha,
 					"time", 0.2f,
 					"easetype", iTween.EaseType.easeOutSine,
 					"onupdate", "OnFadeUpdate",

@@ -19,7 +19,6 @@ namespace GarnoNo.UIGradient
                 return;
             }
 
-            var rect = graphic.rectTransform.rect;
             Vector2 rotationDir = UIGradientUtils.RotationDir(m_angle);
             // Uses a unit rect, not the graphic's rect, so every character quad gets the full
             // gradient instead of one gradient across the whole text.

@@ -73,7 +73,7 @@ namespace GarnoNo.Upgrade
         public void UpdateHighlight(bool canHighlight)
         {
             // Only inactive tabs pulse, and the selected tab is always stopped and reset.
-            if(!IsActiveTab & canHighlight)
+            if(!IsActiveTab && canHighlight)
             {
                 StartHighlight();
             }

@@ -71,9 +71,8 @@ namespace GarnoNo.Upgrade
         void Awake()
         {
             tabList = new List<TabItem>();
-            foreach (UpgradeUserDetail item in MonoSingleton<UpgradeManager>.Instance.UpgradeInfo)
+            foreach (UpgradeUserDetail upgradeDetail in MonoSingleton<UpgradeManager>.Instance.UpgradeInfo)
             {
-                UpgradeUserDetail upgradeDetail = item;
                 upgradeDetail.Init();
 
                 GameObject obj = Instantiate(tabObject);
