@@ -264,7 +264,6 @@ public class BallController : RGMonoBehaviour
         ballAnim.BounceAnimT = 0;
         float bonusStageHeight = GameManager.Instance.Settings.BonusStageHeight;
         var currentPoint = transform.position;
-        timer = 0;
         float leapTime = GameManager.Instance.Settings.BonusAscentionTime;
         if (isFinalSplatInProgress) {
             // The final leap scales time, height and distance by half of FinalTargetDistanceScale.

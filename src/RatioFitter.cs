@@ -34,7 +34,7 @@ public class RatioFitter : MonoBehaviour
 	    var newAspect = 0.5625f;
         const float orthoSize = 5.12f;
 
-	    var currentAspect = (float) UnityEngine.Screen.width / (float) UnityEngine.Screen.height;
+	    var currentAspect = (float) Screen.width / Screen.height;
 	    // Narrower screens get a larger size to keep the target width, e.g. on 9:19.5 (0.4615),
 	    // 0.5625 * 5.12 / 0.4615 ≈ 6.24.
 	    var newOrtSize = newAspect * orthoSize / currentAspect;
@@ -49,7 +49,7 @@ public class RatioFitter : MonoBehaviour
 	{
 	    var newAspect = 0.5625f;
 
-	    var currentAspect = (float) UnityEngine.Screen.width / (float) UnityEngine.Screen.height;
+	    var currentAspect = (float) Screen.width / Screen.height;
 
         var camera = GetComponent<Camera>();
         // Reset first so a rect from an earlier run does not carry over.
@@ -74,12 +74,12 @@ public class RatioFitter : MonoBehaviour
 		}
 		else
 		{
-			float requestScale2 = 1f / requestedScale;
+			float inverseScale = 1f / requestedScale;
 			Rect rect = camera.rect;
 			
-			rect.width = requestScale2;
+			rect.width = inverseScale;
 			rect.height = 1f;
-			rect.x = (1f - requestScale2)/2;
+			rect.x = (1f - inverseScale)/2;
 			rect.y = 0;  
 			
 			camera.rect = rect;
