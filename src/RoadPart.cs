@@ -86,21 +86,21 @@ public class RoadPart : PoolableObject
         // With segments 4 and depth 2 they land at z 0, 2, 4 and 6.
         for (int i = 0; i < segments; i++)
         {
-            Transform o = new GameObject().transform;
+            Transform bone = new GameObject().transform;
             if (i == 0)
             {
-                o.SetParent(transform);
-                o.localPosition = Vector3.zero;
-                head = o;
-                tail = o;
+                bone.SetParent(transform);
+                bone.localPosition = Vector3.zero;
+                head = bone;
+                tail = bone;
             }
             else
             {
-                o.SetParent(tail);
-                o.localPosition = Vector3.forward * depth;
-                tail = o;
+                bone.SetParent(tail);
+                bone.localPosition = Vector3.forward * depth;
+                tail = bone;
             }
-            innerParts.Add(o);
+            innerParts.Add(bone);
         }
 
         mesh = new Mesh();
@@ -111,7 +111,7 @@ public class RoadPart : PoolableObject
 
             // The first three rows share V 0 and the rest count up from there. With uvDensity 1,
             // rows 3, 4 and 5 get V 1, 2 and 3.
-            float uvY = i * uvDensity;
+            float uvY;
             if (i < 3)
             {
                 uvY = 0;
